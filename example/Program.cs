@@ -110,6 +110,7 @@ public static class Program {
 		lines["last fade"] = CameraFade.lastColor == null ? "none" : CameraFade.lastColor + (CameraFade.lastFadeIn ? " in, " : " out, ") + CameraFade.lastDuration + "s";
 		lines["last URL opened"] = Application.openedURL ?? "none";
 		lines["click sound played"] = ui.ButtonClickAudioSource.playCount + " times";
+		lines["leaderboard"] = Social.leaderboardShown ? "asked for" : "not asked for";
 		return lines;
 	}
 

@@ -89,6 +89,7 @@ public static class Scene {
 		Application.openedURL = null;
 		Application.quitCount = 0;
 		CameraFade.lastColor = null;
+		Social.leaderboardShown = false;
 		return ui;
 	}
 

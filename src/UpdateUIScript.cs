@@ -374,6 +374,7 @@ public class UpdateUIScript : MonoBehaviour {
 	}
 
 	public void ShowLeaderboardButtonClick(){
+		Social.ShowLeaderboardUI ();
 	}
 
 	/// <summary>

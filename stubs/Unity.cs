@@ -287,6 +287,15 @@ namespace UnityEngine {
 		}
 	}
 
+	/// <summary>Stand-in for the leaderboard and sign-in service, not rebuilt: it keeps that the leaderboard was asked for.</summary>
+	public static class Social {
+		public static bool leaderboardShown;
+
+		public static void ShowLeaderboardUI () {
+			leaderboardShown = true;
+		}
+	}
+
 	public enum CameraClearFlags {
 		Skybox = 1,
 		SolidColor = 2
