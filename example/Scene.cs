@@ -43,12 +43,13 @@ public static class Scene {
 		// The combo row prefab: description, an icon, two directions and the attack button.
 		ui.combos3xItem.AddComponent<RectTransform> ().sizeDelta = new Vector2 (600, 80);
 		string[] parts = { "description", "icon", "direction1", "direction2", "attackButton" };
+		Sprite rowImage = (Sprite)Asset (typeof (Sprite), "comboRowImage");
 		for (int i = 0; i < parts.Length; i++) {
 			GameObject part = new GameObject (parts[i]);
 			if (i == 0) {
 				part.AddComponent<Text> ();
 			} else if (i < 4) {
-				part.AddComponent<Image> ().sprite = (Sprite)Asset (typeof (Sprite), "comboRowImage");
+				part.AddComponent<Image> ().sprite = rowImage;
 			} else {
 				part.AddComponent<RawImage> ().texture = (Texture)Asset (typeof (Texture), "comboRowButton");
 			}
