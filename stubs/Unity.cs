@@ -65,12 +65,13 @@ namespace UnityEngine {
 			Component c = (Component)Activator.CreateInstance (type);
 			c.gameObject = this;
 			if (c is Transform t && transform != null) {
-				t.parent = transform.parent;
-				t.children = transform.children;
-				foreach (Transform child in t.children) {
-					child.parent = t;
-				}
+				Transform old = transform;
 				components[0] = transform = t;
+				t.SetParent (old.parent, false);
+				old.SetParent (null, false);
+				foreach (Transform child in old.children.ToArray ()) {
+					child.SetParent (t, false);
+				}
 			} else {
 				components.Add (c);
 			}
@@ -246,8 +247,7 @@ namespace UnityEngine {
 			: new Dictionary<string, string> ();
 
 		public static int GetInt (string key) {
-			int value;
-			return values.TryGetValue (key, out string s) && int.TryParse (s, out value) ? value : 0;
+			return values.TryGetValue (key, out string s) && int.TryParse (s, out int value) ? value : 0;
 		}
 
 		public static void SetInt (string key, int value) {
