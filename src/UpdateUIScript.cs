@@ -525,6 +525,7 @@ public class UpdateUIScript : MonoBehaviour {
 	/// game mode and fight button listener.
 	/// </summary>
 	public void CGOCP_ChangeHeroButtonClick(){
+		ues.isRunning = false;
 		campaignGameOverPanel.SetActive (false);
 		inGamePanel.SetActive (false);
 		inGameUICanvas.SetActive (false);
@@ -537,6 +538,9 @@ public class UpdateUIScript : MonoBehaviour {
 		characterSelectionMenuGOS.SetActive (true);
 		UFE.PauseGame (false);
 		UFE.EndGame ();
+		UFE.PlayMusic (mainMenuAudioClip);
+		UFE.SetMusicVolume (0.3f);
+		ues.HeartbeatAudioSourceGO.SetActive (false);
 		Camera.main.clearFlags = CameraClearFlags.Skybox;
 		Camera.main.transform.position = UICameraTransformGO.transform.position;
 		Camera.main.transform.rotation = UICameraTransformGO.transform.rotation;
@@ -567,6 +571,7 @@ public class UpdateUIScript : MonoBehaviour {
 	}
 
 	public void SGOCP_ChangeHeroButtonClick(){
+		ues.isRunning = false;
 		survivalGameOverPanel.SetActive (false);
 		inGamePanel.SetActive (false);
 		inGameUICanvas.SetActive (false);
@@ -579,6 +584,9 @@ public class UpdateUIScript : MonoBehaviour {
 		characterSelectionMenuGOS.SetActive (true);
 		UFE.PauseGame (false);
 		UFE.EndGame ();
+		UFE.PlayMusic (mainMenuAudioClip);
+		UFE.SetMusicVolume (0.3f);
+		ues.HeartbeatAudioSourceGO.SetActive (false);
 		Camera.main.clearFlags = CameraClearFlags.Skybox;
 		Camera.main.transform.position = UICameraTransformGO.transform.position;
 		Camera.main.transform.rotation = UICameraTransformGO.transform.rotation;

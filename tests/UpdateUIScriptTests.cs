@@ -223,10 +223,18 @@ public class UpdateUIScriptTests {
 		StartCampaignMatch ();
 		UFE.PauseGame (true);
 		Field<GameObject> (panel).SetActive (true);
+		// What the match leaves behind: its event state, the heartbeat and its own music.
+		ui.ues.isRunning = true;
+		ui.ues.HeartbeatAudioSourceGO.SetActive (true);
+		UFE.PlayMusic (null);
+		UFE.SetMusicVolume (1f);
 		Call (handler);
 		Assert.False (Field<GameObject> (panel).activeSelf || ui.mainMenuPanel.activeSelf || ui.controlFreakGO.activeSelf);
 		Assert.True (ui.uICanvas.activeSelf && ui.characterSelectionMenuPanel.activeSelf && ui.characterSelectionMenuGOS.activeSelf);
 		Assert.False (UFE.gameRunning || UFE.isPaused ());
+		Assert.Same (ui.mainMenuAudioClip, UFE.music);
+		Assert.Equal (0.3f, UFE.musicVolume);
+		Assert.False (ui.ues.isRunning || ui.ues.HeartbeatAudioSourceGO.activeSelf);
 		AssertUICamera ();
 	}
 
