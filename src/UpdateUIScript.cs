@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
-using UnityEngine.EventSystems;
-using UnityEngine.Events;
 
 /// <summary>
 /// Drives the main menu, settings, character selection, match start, pause, combo list, unlock

@@ -361,17 +361,3 @@ namespace UnityEngine.Events {
 		}
 	}
 }
-
-namespace UnityEngine.SceneManagement {
-
-	/// <summary>Imported by the scripts, not used: only here so that their using line compiles.</summary>
-	public static class SceneManager {
-	}
-}
-
-namespace UnityEngine.EventSystems {
-
-	/// <summary>Imported by the scripts, not used: only here so that their using line compiles.</summary>
-	public class EventSystem {
-	}
-}
